@@ -70,6 +70,7 @@ namespace ExcelAddin.Common
 
             try
             {
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + "Excel_Application");
                 FileStream fs = new FileStream(path, FileMode.OpenOrCreate);
                 if (fs.Length == 0)
                 {
