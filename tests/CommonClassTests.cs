@@ -38,10 +38,21 @@ public class CommonClassTests
     }
 
     [Fact]
-    public void EmptyPasswordOnANewFileLeavesNoProxyValues()
+    public void EmptyValuesAreSavedAndAFileWithoutProxyValuesGetsThem()
     {
-        var excel = Excel(Insert("proxy.local", "8080", "alice", "").path);
-        Assert.Equal("Excel", excel.Name);
-        Assert.False(excel.HasChildNodes);
+        string path = Insert("proxy.local", "8080", "alice", "").path;
+        Assert.Equal("proxy.local", Excel(path)["ProxyServer"].InnerText);
+        Assert.Equal("", Excel(path)["ProxyPassword"].InnerText);
+
+        File.WriteAllText(path, "<Excel />");
+        Assert.Equal("secret", Excel(Insert("proxy.local", "8080", "alice", "secret").path)["ProxyPassword"].InnerText);
+    }
+
+    [Fact]
+    public void AFileThatIsNotXmlThrowsToTheCaller()
+    {
+        string path = Insert("proxy.local", "8080", "alice", "secret").path;
+        File.WriteAllText(path, "not xml");
+        Assert.Throws<XmlException>(() => Insert("proxy.local", "8080", "alice", "secret"));
     }
 }

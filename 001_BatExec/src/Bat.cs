@@ -63,8 +63,8 @@ namespace BatExec
                 // "C:\Windows\Microsoft.NET\Framework\v2.0.50727".
                 sw.WriteLine(@"cd " + sysDriveLetter.Substring(0, sysDriveLetter.LastIndexOf(@"\")) + @"\Microsoft.NET\Framework\v2.0.50727");
 
-                // -q skips confirmation; the wildcard URL matches everything under Program Files.
-                sw.WriteLine("caspol.exe -q -u -ag All_Code -url  " + "\"" + driveLetter + @"\*" + "\""+ " FullTrust -n " + "\"" + "ExcelAddin" + "\"" + " -d " + "\"" + "" + "\"");
+                // -q skips confirmation; the wildcard URL matches everything in the add-in folder sms_excel.
+                sw.WriteLine("caspol.exe -q -u -ag All_Code -url  " + "\"" + driveLetter + @"\sms_excel\*" + "\""+ " FullTrust -n " + "\"" + "ExcelAddin" + "\"" + " -d " + "\"" + "" + "\"");
                 sw.WriteLine(@"cd\");
                 sw.WriteLine(@"cd " + driveLetter + @"\sms_excel");
                 sw.WriteLine("del excel.bat");

@@ -99,10 +99,10 @@ namespace ExcelAddin.Common
 
                     foreach (XmlNode xmlnode in nodelist)                
                        {
-                        xmlnode.SelectSingleNode("ProxyServer").InnerText = Proxyserver;
-                        xmlnode.SelectSingleNode("ProxyPort").InnerText = Proxyport;
-                        xmlnode.SelectSingleNode("ProxyUsername").InnerText = UserName;
-                        xmlnode.SelectSingleNode("ProxyPassword").InnerText = Password;
+                        (xmlnode.SelectSingleNode("ProxyServer") ?? xmlnode.AppendChild(xmlfile.CreateElement("ProxyServer"))).InnerText = Proxyserver;
+                        (xmlnode.SelectSingleNode("ProxyPort") ?? xmlnode.AppendChild(xmlfile.CreateElement("ProxyPort"))).InnerText = Proxyport;
+                        (xmlnode.SelectSingleNode("ProxyUsername") ?? xmlnode.AppendChild(xmlfile.CreateElement("ProxyUsername"))).InnerText = UserName;
+                        (xmlnode.SelectSingleNode("ProxyPassword") ?? xmlnode.AppendChild(xmlfile.CreateElement("ProxyPassword"))).InnerText = Password;
                         break;
                     }
                     xmlfile.Save(path);
@@ -118,10 +118,10 @@ namespace ExcelAddin.Common
 
                     foreach (XmlNode xmlnode in nodelist)
                     {
-                        xmlnode.SelectSingleNode("ProxyServer").InnerText = Proxyserver;
-                        xmlnode.SelectSingleNode("ProxyPort").InnerText = Proxyport;
-                        xmlnode.SelectSingleNode("ProxyUsername").InnerText = UserName;
-                        xmlnode.SelectSingleNode("ProxyPassword").InnerText = Password;
+                        (xmlnode.SelectSingleNode("ProxyServer") ?? xmlnode.AppendChild(xmlfile.CreateElement("ProxyServer"))).InnerText = Proxyserver;
+                        (xmlnode.SelectSingleNode("ProxyPort") ?? xmlnode.AppendChild(xmlfile.CreateElement("ProxyPort"))).InnerText = Proxyport;
+                        (xmlnode.SelectSingleNode("ProxyUsername") ?? xmlnode.AppendChild(xmlfile.CreateElement("ProxyUsername"))).InnerText = UserName;
+                        (xmlnode.SelectSingleNode("ProxyPassword") ?? xmlnode.AppendChild(xmlfile.CreateElement("ProxyPassword"))).InnerText = Password;
                         break;
                     }
                     xmlfile.Save(path);
@@ -129,6 +129,7 @@ namespace ExcelAddin.Common
             }
             catch
             {
+                throw;
             }
 
         }
