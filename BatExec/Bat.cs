@@ -45,39 +45,39 @@ namespace BatExec
             Process p = null;
             try
             {
-                string driveLetter;
-                driveLetter = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+                string programFilesFolder;
+                programFilesFolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
 
 
                 // FileMode.Create overwrites any earlier script; a missing sms_excel folder throws
                 // into the catch below.
-                FileStream fileStream = new FileStream(driveLetter + @"\sms_excel\excel.bat", FileMode.Create, FileAccess.Write);
-                string sysDriveLetter;
-                sysDriveLetter = Environment.GetFolderPath(Environment.SpecialFolder.System);
+                FileStream fileStream = new FileStream(programFilesFolder + @"\sms_excel\excel.bat", FileMode.Create, FileAccess.Write);
+                string systemFolder;
+                systemFolder = Environment.GetFolderPath(Environment.SpecialFolder.System);
                 StreamWriter sw = new StreamWriter(fileStream);
                 sw.BaseStream.Seek(0, SeekOrigin.End);
                 // Switches the batch to the system drive, e.g. "C:\Windows\System32" gives "C:".
-                sw.WriteLine(sysDriveLetter.Substring(0, 1) + ":");
+                sw.WriteLine(systemFolder.Substring(0, 1) + ":");
                 sw.WriteLine(@"cd\");
                 // Drops the last folder of the System path, e.g. "C:\Windows\System32" becomes
                 // "C:\Windows\Microsoft.NET\Framework\v2.0.50727".
-                sw.WriteLine(@"cd " + sysDriveLetter.Substring(0, sysDriveLetter.LastIndexOf(@"\")) + @"\Microsoft.NET\Framework\v2.0.50727");
+                sw.WriteLine(@"cd " + systemFolder.Substring(0, systemFolder.LastIndexOf(@"\")) + @"\Microsoft.NET\Framework\v2.0.50727");
 
                 // -q skips confirmation; the wildcard URL matches everything in the add-in folder sms_excel.
-                sw.WriteLine("caspol.exe -q -u -ag All_Code -url  " + "\"" + driveLetter + @"\sms_excel\*" + "\""+ " FullTrust -n " + "\"" + "ExcelAddin" + "\"" + " -d " + "\"" + "" + "\"");
+                sw.WriteLine("caspol.exe -q -u -ag All_Code -url  " + "\"" + programFilesFolder + @"\sms_excel\*" + "\""+ " FullTrust -n " + "\"" + "ExcelAddin" + "\"" + " -d " + "\"" + "" + "\"");
                 sw.WriteLine(@"cd\");
-                sw.WriteLine(@"cd " + driveLetter + @"\sms_excel");
+                sw.WriteLine(@"cd " + programFilesFolder + @"\sms_excel");
                 sw.WriteLine("del excel.bat");
                 sw.WriteLine("del BatExec.InstallState");
                 sw.Flush();
                 sw.Close();
 
                 Thread.Sleep(100);
-                string destFile1;
-                //create the destfile path
-                destFile1 = string.Format(driveLetter + @"\sms_excel");
+                string addinFolder;
+                //create the add-in folder path
+                addinFolder = string.Format(programFilesFolder + @"\sms_excel");
                 p = new Process();
-                p.StartInfo.WorkingDirectory = destFile1;
+                p.StartInfo.WorkingDirectory = addinFolder;
                 p.StartInfo.FileName = "excel.bat";
                 p.StartInfo.Arguments = string.Format("C-Sharp Console application");
                 p.StartInfo.CreateNoWindow = false;
