@@ -75,7 +75,7 @@ namespace BatExec
                 Thread.Sleep(100);
                 string addinFolder;
                 //create the add-in folder path
-                addinFolder = string.Format(programFilesFolder + @"\sms_excel");
+                addinFolder = programFilesFolder + @"\sms_excel";
                 p = new Process();
                 p.StartInfo.WorkingDirectory = addinFolder;
                 p.StartInfo.FileName = "excel.bat";
